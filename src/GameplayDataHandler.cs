@@ -136,7 +136,7 @@ public class GameplayDataHandler : MonoBehaviour {
         poopPoisoned = true;
         // Objects on layer 8 do not collide with each other.
         Physics2D.IgnoreLayerCollision(8, 8, true);
-        DailyMissionHandler.instance.Initialize();
+        StartCoroutine(DailyMissionHandler.instance.Initialize());
 
         GameplayMusicHandler.instance.Initialize();
         TranslationHandler.instance.Translate("InGame");

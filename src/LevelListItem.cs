@@ -15,6 +15,7 @@ public class LevelListItem : MonoBehaviour {
 	#region "Button Functions"
 	public void LevelPressed()
 	{
+		MainMenuHandler.instance.Map_SelectedLevel(DataLevels.instance.levelList[levelID].levelName);
 	}
 	#endregion
 }

@@ -225,9 +225,6 @@ public class MainMenuHandler : MonoBehaviour
 
 	public void NestPressed()
 	{
-		// As in GetMainMenu, this runs before nestMenu is activated, so it reads the state before
-		// the switch.
-		Tutorial_Check();
 		// Fills in the nest panel before it is shown, so stale data from an earlier visit never
 		// appears.
 		Nest_Initialize ();
@@ -238,6 +235,8 @@ public class MainMenuHandler : MonoBehaviour
 		shopMenu.SetActive (false);
 		optionMenu.SetActive (false);
 
+		// Runs after nestMenu is activated, so the nest tutorial can appear.
+		Tutorial_Check();
 	}
 
 	public void MapPressed()
@@ -400,19 +399,24 @@ public class MainMenuHandler : MonoBehaviour
 				PlayerPrefs.SetString (DataBirds.instance.birdList [nest_CurrBird].birdName + "_IsUnlocked", "Unlocked");
 				DataBirds.instance.birdList [nest_CurrBird].isUnlocked = "Unlocked";
 
-                // Sets the same "City_Lock" / "Beach_Lock" keys as the gold branch.
+                // Opens the same levels as the gold branch, in PlayerPrefs and in memory.
                 if (DataBirds.instance.birdList[nest_CurrBird].birdName == "Pigeon")
                 {
                     PlayerPrefs.SetString("City_Lock", "Unlocked");
+                    DataLevels.instance.levelList[1].isUnlocked = "Unlocked";
                 }
                 if (DataBirds.instance.birdList[nest_CurrBird].birdName == "Seagull")
                 {
                     PlayerPrefs.SetString("Beach_Lock", "Unlocked");
+                    DataLevels.instance.levelList[2].isUnlocked = "Unlocked";
                 }
                 if (DataBirds.instance.birdList[nest_CurrBird].birdName == "Pterodactyl")
                 {
                     PlayerPrefs.SetString("City_Lock", "Unlocked");
                     PlayerPrefs.SetString("Beach_Lock", "Unlocked");
+
+                    DataLevels.instance.levelList[1].isUnlocked = "Unlocked";
+                    DataLevels.instance.levelList[2].isUnlocked = "Unlocked";
                 }
 
                 Nest_Initialize ();
