@@ -104,7 +104,7 @@ namespace BirdGame.Tests
         public void UpgradesCostMoreEachLevelUpToTen()
         {
             Credit(4000, 0);
-            MissionSlot(0, "upgrade", 50);
+            MissionSlot(1, "upgrade", 50);
             Do("NestPressed");
             int[] paid = new int[11];
             for (int i = 0; i < 11; i++)
@@ -117,7 +117,7 @@ namespace BirdGame.Tests
             Assert.Equal(10, DataHandler.selectedBird.attributeLevels[0]);
             Assert.Contains("AgilityCost: Max!", Screen());
             Assert.False(Menu.nest_AttributesPlusButtons[0].activeSelf);
-            Assert.Equal(10, DailyMissionHandler.instance.currentMissionProgress[0]);
+            Assert.Equal(10, DailyMissionHandler.instance.currentMissionProgress[1]);
         }
 
         [Fact]
@@ -151,7 +151,7 @@ namespace BirdGame.Tests
         [Fact]
         public void BuyingAnAddOnNeedsTheFunds()
         {
-            MissionSlot(0, "addons", 5);
+            MissionSlot(2, "addons", 5);
             Do("ShopPressed false", "item 1", "Shop_BuyPressed 1");
             Assert.Equal(0, PlayerPrefs.GetInt("hat01_Unlocked"));
             Assert.True(Menu.shop_ItemPrompt.activeSelf);
@@ -163,7 +163,7 @@ namespace BirdGame.Tests
             Do("item 0", "Shop_BuyPressed 2");
             Assert.Equal(1, PlayerPrefs.GetInt("glasses01_Unlocked"));
             Assert.Equal(1, Diamonds);
-            Assert.Equal(2, DailyMissionHandler.instance.currentMissionProgress[0]);
+            Assert.Equal(2, DailyMissionHandler.instance.currentMissionProgress[2]);
         }
 
         [Fact]
@@ -194,6 +194,36 @@ namespace BirdGame.Tests
             Do("item 14", "Shop_BuyPressed 3");
             Assert.Equal(end, PlayerPrefs.GetString("XPBoost_endTime"));
             Assert.Matches("DollarPrice: Hours left: 2[34]", Screen());
+        }
+
+        [Fact]
+        public void XPBoostEndsOnceASavePassesItsEnd()
+        {
+            StandInStore.paysForTest = true;
+            Do("ShopPressed false", "item 14", "Shop_BuyPressed 3");
+            Restart();
+            Assert.Equal(1, PlayerPrefs.GetInt("XPBoost_boosted"));
+            PlayerPrefs.SetString("XPBoost_startTime", DateTime.Now.AddDays(-2).ToString());
+            PlayerPrefs.SetString("XPBoost_endTime", DateTime.Now.AddDays(-1).ToString());
+            Restart();
+            Assert.Equal(0, PlayerPrefs.GetInt("XPBoost_boosted"));
+            Assert.Equal("NONE", PlayerPrefs.GetString("XPBoost_endTime"));
+        }
+
+        [Fact]
+        public void RolledMissionsFitTheirSlots()
+        {
+            string[][] kinds = { new[] { "food", "poop", "animalpoop", "fly" }, new[] { "evade", "boost", "upgrade" }, new[] { "addons", "level_poop", "level_food" } };
+            for (int i = 0; i < 3; i++)
+            {
+                string type = PlayerPrefs.GetString("DailyMission_Type_" + i);
+                string title = PlayerPrefs.GetString("DailyMission_RightTitle_" + i);
+                Assert.Contains(type, kinds[i]);
+                Assert.Contains(PlayerPrefs.GetInt("DailyMission_Goal_" + i).ToString(), title);
+                Assert.DoesNotContain("NUMBER", title);
+                Assert.DoesNotContain("LEVEL", title);
+                Assert.Equal(0, PlayerPrefs.GetInt("DailyMission_Progress_" + i));
+            }
         }
 
         [Fact]

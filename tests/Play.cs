@@ -26,9 +26,10 @@ namespace BirdGame.Tests
             Boot();
         }
 
-        //A new run of the game: its static store link starts empty, as in a new process
+        //A new run of the game: its statics start empty, as in a new process
         void Boot()
         {
+            DataHandler.selectedBird = null;
             typeof(CompleteProject.Purchaser).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             Game.Boot(prefs);
             Program.Wait(1);
