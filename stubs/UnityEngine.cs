@@ -31,14 +31,6 @@ namespace UnityEngine
         {
             return ReferenceEquals(o, null) || o.destroyed;
         }
-        public override bool Equals(object o)
-        {
-            return o is Object other ? this == other : o == null && destroyed;
-        }
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
 
         public static T Instantiate<T>(T original) where T : Object
         {
@@ -176,7 +168,6 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
         public Quaternion rotation = Quaternion.identity;
 
-        public Transform transform { get { return this; } }
         public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
         public Vector3 position
         {
@@ -325,15 +316,11 @@ namespace UnityEngine
         {
             return Load(path) as T;
         }
-        //A folder gives every asset in it, a file the one asset
+        //Every asset in a folder
         public static T[] LoadAll<T>(string path) where T : Object
         {
             string dir = Path.Combine(root, path);
-            if (!Directory.Exists(dir))
-            {
-                T one = Load<T>(path);
-                return one == null ? new T[0] : new[] { one };
-            }
+            if (!Directory.Exists(dir)) { return new T[0]; }
             return Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal)
                 .Select(f => Load(path + "/" + Path.GetFileNameWithoutExtension(f)) as T).Where(a => a != null).ToArray();
         }
@@ -395,10 +382,10 @@ namespace UnityEngine
         public float gravityScale;
     }
 
-    public class Collider2D : Behaviour
+    public abstract class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
+        public abstract Bounds bounds { get; }
     }
 
     public class BoxCollider2D : Collider2D
