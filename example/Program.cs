@@ -15,7 +15,7 @@ namespace BirdGame
     /// </summary>
     public static class Program
     {
-        const string help = "Commands: <handler> [argument] (a button, e.g. NestPressed, Nest_BuyBird 0), bird N, level N, item N, " +
+        const string help = "Commands: <handler> [argument] (a shown button, e.g. NestPressed, Nest_BuyBird 0), bird N, level N, item N, " +
             "language English|Spanish, controls Right|Left, music on|off, sound on|off, key A|S, jump down|up, stick X Y, wait SECONDS, show, quit";
 
         public static void Main(string[] args)
@@ -47,26 +47,26 @@ namespace BirdGame
                 case "key": Input.pressed.Add(Enum.Parse<KeyCode>(arg)); break;
                 case "jump": (arg == "down" ? CrossPlatformInputManager.down : CrossPlatformInputManager.up).Add("Jump"); break;
                 case "stick":
+                    Joystick joystick = Shown<Joystick>().FirstOrDefault();
+                    if (joystick == null) { Console.WriteLine("No joystick on the screen"); return; }
                     float[] axes = arg.Split(' ').Select(a => float.Parse(a, CultureInfo.InvariantCulture)).ToArray();
-                    GameplayBirdHandler.instance.joystickController.m_HorizontalVirtualAxis.value = axes[0];
-                    GameplayBirdHandler.instance.joystickController.m_VerticalVirtualAxis.value = axes[1];
+                    joystick.m_HorizontalVirtualAxis.value = axes[0];
+                    joystick.m_VerticalVirtualAxis.value = axes[1];
                     break;
-                case "bird": Entry<BirdListItem>(arg, b => b.birdID)?.BirdPressed(); break;
-                case "level": Entry<LevelListItem>(arg, l => l.levelID)?.LevelPressed(); break;
-                case "item": Entry<ShopListItem>(arg, i => DataShop.instance.shopItemList.IndexOf(i))?.ShopItemClicked(); break;
+                case "bird": Press(Entry<BirdListItem>(arg, b => b.birdID), "BirdPressed"); break;
+                case "level": Press(Entry<LevelListItem>(arg, l => l.levelID), "LevelPressed"); break;
+                case "item": Press(Entry<ShopListItem>(arg, i => DataShop.instance.shopItemList.IndexOf(i)), "ShopItemClicked"); break;
                 case "language":
-                    if (Pick(menu.options_LanguageDropdown, arg)) { menu.Options_LanguageChanged(); }
+                    if (Pick(menu?.options_LanguageDropdown, arg)) { Press(menu, "Options_LanguageChanged"); }
                     break;
                 case "controls":
-                    if (Pick(menu.options_ControlsDropdown, arg)) { menu.Options_ControlsChanged(); }
+                    if (Pick(menu?.options_ControlsDropdown, arg)) { Press(menu, "Options_ControlsChanged"); }
                     break;
                 case "music":
-                    menu.options_MusicToggle.isOn = arg == "on";
-                    menu.Options_AudioChanged();
+                    if (Toggle(menu?.options_MusicToggle, arg)) { Press(menu, "Options_AudioChanged"); }
                     break;
                 case "sound":
-                    menu.options_SoundsToggle.isOn = arg == "on";
-                    menu.Options_AudioChanged();
+                    if (Toggle(menu?.options_SoundsToggle, arg)) { Press(menu, "Options_AudioChanged"); }
                     break;
                 default: Tap(words[0], arg); break;
             }
@@ -95,8 +95,22 @@ namespace BirdGame
             return entry;
         }
 
+        //A handler as Unity's event calls it: an exception is logged and the game goes on
+        static void Press(Component target, string handler, params object[] args)
+        {
+            if (target != null) { Engine.Send(target, handler, args); }
+        }
+
+        static bool OnScreen(Component widget)
+        {
+            if (widget != null && widget.gameObject.activeInHierarchy) { return true; }
+            Console.WriteLine("No such widget on the screen");
+            return false;
+        }
+
         static bool Pick(Dropdown dropdown, string option)
         {
+            if (!OnScreen(dropdown)) { return false; }
             int index = dropdown.options.FindIndex(o => o.text == option);
             if (index < 0)
             {
@@ -108,15 +122,22 @@ namespace BirdGame
             return true;
         }
 
-        //A button's handler: the first public method of that name on the scene's scripts
+        static bool Toggle(Toggle toggle, string state)
+        {
+            if (!OnScreen(toggle)) { return false; }
+            toggle.isOn = state == "on";
+            return true;
+        }
+
+        //A shown button's handler, with the argument its onClick gives
         static void Tap(string handler, string arg)
         {
-            foreach (MonoBehaviour script in Shown<MonoBehaviour>())
+            foreach (var button in Game.buttons)
             {
-                MethodInfo method = script.GetType().GetMethod(handler, BindingFlags.Public | BindingFlags.Instance);
-                if (method == null || method.DeclaringType.Namespace?.StartsWith("Unity") == true || method.GetParameters().Length > 1) { continue; }
-                object[] args = method.GetParameters().Select(p => Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-                method.Invoke(script, args);
+                Button widget = button.on.GetComponent<Button>();
+                if (button.tap != (handler + " " + arg).Trim() || !button.on.activeInHierarchy || (widget != null && !widget.interactable)) { continue; }
+                MethodInfo method = button.target.GetType().GetMethod(handler);
+                Press(button.target, handler, method.GetParameters().Select(p => Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
                 return;
             }
             Console.WriteLine("Unknown command. " + help);
@@ -126,7 +147,8 @@ namespace BirdGame
         #region Screen
         /// <summary>
         /// What the player sees: the active texts and entries, and in a level the bird, enemies,
-        /// food and projectiles with their positions, and the sounds heard since the last look.
+        /// cars, fireplaces, barbecues, food and projectiles with their positions, and the sounds
+        /// heard since the last look.
         /// </summary>
         public static string Show()
         {
@@ -139,7 +161,8 @@ namespace BirdGame
             {
                 GameplayEnemyHandler enemy = thing.GetComponent<GameplayEnemyHandler>();
                 string what = thing.tag == "Player" ? "Bird" : enemy != null ? "Enemy " + enemy.enemyName + (thing.GetComponentsInChildren<Transform>().Any(t => t.gameObject.tag == "AggroObj") ? " (angry)" : "")
-                    : thing.tag.StartsWith("Food") ? thing.tag.Replace('_', ' ') : thing.tag == "Poop" ? "Poop" : thing.GetComponent<GameplayEnemyProjectile>() != null ? "Projectile" : null;
+                    : thing.tag.StartsWith("Food") ? thing.tag.Replace('_', ' ') : thing.tag == "Poop" ? "Poop" : thing.GetComponent<GameplayEnemyProjectile>() != null ? "Projectile"
+                    : thing.name == "Car" || thing.name == "Fireplace" || thing.name == "Barbecue" ? thing.name : null;
                 if (what != null) { screen.AppendLine(what + " at " + thing.transform.position); }
                 AudioSource source = thing.GetComponent<AudioSource>();
                 if (source != null && source.lastOneShot != null)

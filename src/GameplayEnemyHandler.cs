@@ -393,8 +393,8 @@ public class GameplayEnemyHandler : MonoBehaviour
 
                 if(poopRecieved > poopLimit && GameplayDataHandler.instance.inCombat == true)
                 {
-                    SubstractHealth(25);
                     GameplayDataHandler.instance.combat_recievedXP += 20;
+                    SubstractHealth(25);
                 }
 
                 // During active combat each hit also gives 20 XP immediately.

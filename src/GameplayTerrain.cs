@@ -54,7 +54,7 @@ public class GameplayTerrain : MonoBehaviour {
 				enemy.transform.parent = this.gameObject.transform;
 				// Re-set after parenting so the chosen x and y are taken relative to this piece
 				// rather than the world.
-				enemy.transform.localPosition = new Vector3(oldman_XPositions[rand3],specialEnemySpawners[0].position.y,0);
+				enemy.transform.localPosition = new Vector3(oldman_XPositions[rand3],specialEnemySpawners[0].localPosition.y,0);
 				enemy.Initialize("Oldman",DataEnemies.instance.menClips);
 				enemy.projectileSprite = Resources.Load<Sprite>("EnemyPrefabs/Special/OldmanProjectile");
 			}

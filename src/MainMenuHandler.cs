@@ -356,7 +356,7 @@ public class MainMenuHandler : MonoBehaviour
 			// happens and no message is shown.
 			if (DataBirds.instance.birdGoldPrice [nest_CurrBird] <= DataHandler.instance.credits [currency]) 
 			{
-				DataHandler.instance.credits [currency] -= DataBirds.instance.birdGoldPrice [nest_CurrBird];
+				DataHandler.instance.SubstractCredits (currency, DataBirds.instance.birdGoldPrice [nest_CurrBird]);
 				// The unlock is written to two places: the "<birdName>_IsUnlocked" PlayerPrefs key
 				// and the in-memory bird. Both must agree for the nest display.
 				PlayerPrefs.SetString (DataBirds.instance.birdList [nest_CurrBird].birdName + "_IsUnlocked", "Unlocked");
@@ -387,7 +387,7 @@ public class MainMenuHandler : MonoBehaviour
 
                 // Redraws the nest so the bought bird shows its skill panels, then saves that
                 // bird.
-                Nest_Initialize ();
+                Nest_SelectedBird (nest_CurrBird);
 				DataSaver.instance.Save (DataBirds.instance.birdList [nest_CurrBird]);
 			} 
 		}
@@ -395,7 +395,7 @@ public class MainMenuHandler : MonoBehaviour
 		{
 			if (DataBirds.instance.birdDiamondPrice [nest_CurrBird] <= DataHandler.instance.credits [currency]) 
 			{
-				DataHandler.instance.credits [currency] -= DataBirds.instance.birdDiamondPrice [nest_CurrBird];
+				DataHandler.instance.SubstractCredits (currency, DataBirds.instance.birdDiamondPrice [nest_CurrBird]);
 				PlayerPrefs.SetString (DataBirds.instance.birdList [nest_CurrBird].birdName + "_IsUnlocked", "Unlocked");
 				DataBirds.instance.birdList [nest_CurrBird].isUnlocked = "Unlocked";
 
@@ -419,7 +419,7 @@ public class MainMenuHandler : MonoBehaviour
                     DataLevels.instance.levelList[2].isUnlocked = "Unlocked";
                 }
 
-                Nest_Initialize ();
+                Nest_SelectedBird (nest_CurrBird);
 				DataSaver.instance.Save (DataBirds.instance.birdList [nest_CurrBird]);
 			}
 		}
@@ -863,9 +863,9 @@ public class MainMenuHandler : MonoBehaviour
 		} 
 		else 
 		{
-			// totalArmor * 100 / 100 is just totalArmor, so here the boost is added as flat
-			// points. Example: 100 base with a 15 boost shows 115.
-			int total =  DataBirds.instance.birdList [nest_CurrBird].health + totalArmor * 100 / 100;
+			// The armor boost is a percentage of the base health. Example: 120 base with a 15%
+			// boost shows 138.
+			int total =  DataBirds.instance.birdList [nest_CurrBird].health + totalArmor * DataBirds.instance.birdList [nest_CurrBird].health / 100;
 			nest_HealthText.text = total.ToString ();
 		}
 

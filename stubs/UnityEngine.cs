@@ -748,7 +748,16 @@ namespace UnityEngine
         //Runs a coroutine to its next yield; WaitForSeconds counts scaled time
         internal static void Step(Routine r)
         {
-            if (!r.body.MoveNext()) { return; }
+            try
+            {
+                if (!r.body.MoveNext()) { return; }
+            }
+            catch (Exception e)
+            {
+                //A coroutine that throws is logged and ends, as in Unity
+                Debug.LogError(e);
+                return;
+            }
             r.until = time + (r.body.Current is WaitForSeconds w ? w.seconds : 0);
             routines.Add(r);
         }
@@ -764,7 +773,15 @@ namespace UnityEngine
                 }
                 methods[(type, message)] = m;
             }
-            if (m != null) { m.Invoke(target, m.GetParameters().Length == 0 ? null : args); }
+            try
+            {
+                if (m != null) { m.Invoke(target, m.GetParameters().Length == 0 ? null : args); }
+            }
+            catch (TargetInvocationException e)
+            {
+                //A script's exception is logged and the frame goes on, as in Unity
+                Debug.LogError(e.InnerException);
+            }
         }
         #endregion
 

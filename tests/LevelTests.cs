@@ -227,6 +227,7 @@ namespace BirdGame.Tests
             EnterLevel();
             GameObject car = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("EnemyPrefabs/Special/Car"), new Vector3(-100, -8), Quaternion.identity);
             Program.Wait(0.1f);
+            Assert.Matches(@"Car at \(-(99|100)\.\d, -8\.0\)", Screen());
             for (int i = 0; i < 3; i++)
             {
                 Bird.transform.position = car.transform.position + new Vector3(0, 2.5f);
@@ -235,6 +236,22 @@ namespace BirdGame.Tests
             }
             Assert.Contains(Level.combat_ActiveEnemies, e => e.enemyName == "City_Man");
             Assert.Equal(45, PlayerPrefs.GetInt("Sparrow_XP"));
+        }
+
+        [Fact]
+        public void OnBeachTheOldmanAndEnemiesStandOnTheScreen()
+        {
+            Credit(25000, 0);
+            Do("StartPressed", "Start_NextPressed", "level 2", "Map_BuyLevel 0", "Start_NextPressed", "Tutorial_OKPressed");
+            GameplayTerrain middle = Engine.objects.Select(o => o.GetComponent<GameplayTerrain>()).First(t => t != null);
+            for (int i = 0; i < 20 && !Enemies().Any(e => e.enemyName == "Oldman"); i++) { middle.Initialize(); }
+            Program.Wait(0.1f);
+            GameplayEnemyHandler oldman = Enemies().First(e => e.enemyName == "Oldman");
+            Assert.Equal(Enemies().First(e => e.enemyName.StartsWith("Beach_")).transform.position.y, oldman.transform.position.y);
+            foreach (GameObject thing in Enemies().Select(e => e.gameObject).Concat(GameObject.FindGameObjectsWithTag("Food_Normal")).Concat(GameObject.FindGameObjectsWithTag("Food_Poisoned")))
+            {
+                Assert.InRange(Camera.main.WorldToScreenPoint(thing.transform.position).y, 0, UnityEngine.Screen.height);
+            }
         }
 
         [Fact]
@@ -284,10 +301,11 @@ namespace BirdGame.Tests
             while (enemy != null && hits++ < 8) { PoopOn(enemy); }
             Assert.True(enemy == null);
             Assert.True(Level.win_Menu.activeSelf);
-            Assert.Contains("XPPrize: 130", Screen());
-            //The prize, and 20 for each hit in the round (four on this enemy, any on a passer-by)
+            //50 for the anger and 20 for each of the five hits past the limit, the killing one too
+            Assert.Contains("XPPrize: 150", Screen());
+            //The prize, and 20 more for each hit while the round runs (four on this enemy, any on a passer-by)
             int xp = PlayerPrefs.GetInt("Sparrow_XP");
-            Assert.True(xp >= 210 && (xp - 130) % 20 == 0);
+            Assert.True(xp >= 230 && (xp - 150) % 20 == 0);
         }
 
         [Fact]
@@ -381,7 +399,7 @@ namespace BirdGame.Tests
         [Fact]
         public void MissionsSpeakTheChosenLanguage()
         {
-            Do("OptionsPressed", "language Spanish");
+            Do("OptionsPressed", "language Spanish", "GetMainMenu");
             EnterLevel();
             Assert.Contains("MissionsTitle: Misiones", Screen());
             DailyMissionHandler missions = DailyMissionHandler.instance;
@@ -396,7 +414,7 @@ namespace BirdGame.Tests
             TextWriter console = Console.Out;
             Console.SetOut(output);
             EnterLevel();
-            Do("Ad_Input");
+            Do("Pause_TogglePressed", "Ad_Input");
             Console.SetOut(console);
             Assert.Equal(1, Diamonds);
             Assert.Contains("[banner ad: TOP]", output.ToString());

@@ -21,11 +21,11 @@ namespace BirdGame.Tests
             Assert.True(Menu.shopMenu.activeSelf && !Menu.nestMenu.activeSelf);
             Do("Shop_Exit");
             Assert.True(Menu.nestMenu.activeSelf);
-            Do("MapPressed");
-            Assert.True(Menu.mapMenu.activeSelf && !Menu.nestMenu.activeSelf);
-            Do("OptionsPressed");
-            Assert.True(Menu.optionMenu.activeSelf && !Menu.mapMenu.activeSelf);
-            Do("ShopPressed false", "Shop_Exit");
+            Do("GetMainMenu", "MapPressed");
+            Assert.True(Menu.mapMenu.activeSelf && !Menu.mainMenu.activeSelf);
+            Do("GetMainMenu", "OptionsPressed");
+            Assert.True(Menu.optionMenu.activeSelf && !Menu.mainMenu.activeSelf);
+            Do("GetMainMenu", "ShopPressed false", "Shop_Exit");
             Assert.True(Menu.mainMenu.activeSelf && !Menu.shopMenu.activeSelf);
             Do("key S", "QuitPressed");
             Assert.True(Engine.quit);
@@ -83,6 +83,8 @@ namespace BirdGame.Tests
             Do("Nest_BuyBird 0");
             Assert.Equal("Unlocked", DataBirds.instance.birdList[1].isUnlocked);
             Assert.Equal(0, Gold);
+            Assert.Contains("BirdTitle: Pigeon [1]", Screen());
+            Assert.Contains("    Gold: 0", Screen());
             Assert.Equal("Unlocked", PlayerPrefs.GetString("City_Lock"));
         }
 
@@ -96,6 +98,8 @@ namespace BirdGame.Tests
             Do("Nest_BuyBird 1");
             Assert.Equal("Unlocked", DataBirds.instance.birdList[2].isUnlocked);
             Assert.Equal(0, Diamonds);
+            Assert.Contains("BirdTitle: Seagull [1]", Screen());
+            Assert.Contains("    Diamonds: 0", Screen());
             Assert.Equal("Unlocked", DataLevels.instance.levelList[2].isUnlocked);
             Assert.Equal("Unlocked", PlayerPrefs.GetString("Beach_Lock"));
         }
@@ -268,11 +272,30 @@ namespace BirdGame.Tests
         [Fact]
         public void NestHealthCountsArmorLevelAndArmorBoosts()
         {
-            Credit(5000, 0);
-            Do("ShopPressed false", "item 1", "Shop_BuyPressed 1", "Shop_Exit", "NestPressed", "ShopPressed true", "item 1", "Shop_Exit");
-            Assert.Contains("    Health: 115", Screen());
+            Credit(5500, 0);
+            Do("ShopPressed false", "item 1", "Shop_BuyPressed 1", "Shop_Exit", "NestPressed", "bird 1", "Nest_BuyBird 0", "ShopPressed true", "item 1", "Shop_Exit");
+            //A percentage of the Pigeon's 120, as in the level
+            Assert.Contains("    Health: 138", Screen());
             Do("Nest_UpgradeBird armor");
-            Assert.Contains("    Health: 126", Screen());
+            Assert.Contains("    Health: 149", Screen());
+        }
+
+        [Fact]
+        public void TypedLinesReachOnlyShownButtons()
+        {
+            Do("ShopPressed false", "Shop_ConsumableBought coin_5000", "Shop_ConsumableBought diamond_10", "StartXPBoost 1", "ProcessPurchase coin_1000", "AddXP 400", "ShopPressed true", "NestPressed");
+            Assert.Equal(new[] { 0, 0 }, DataHandler.instance.credits);
+            Assert.Equal(0, PlayerPrefs.GetInt("XPBoost_boosted"));
+            Assert.True(Menu.shopMenu.activeSelf && !DataShop.instance.fromNest);
+            //A script's exception is logged and the game goes on
+            StringWriter log = new StringWriter();
+            TextWriter error = Console.Error;
+            Console.SetError(log);
+            Do("Shop_Exit", "key A", "ShopPressed false");
+            Console.SetError(error);
+            Assert.Contains("NullReferenceException", log.ToString());
+            Do("QuitPressed");
+            Assert.True(Engine.quit);
         }
 
         [Fact]
@@ -302,9 +325,9 @@ namespace BirdGame.Tests
         {
             Do("OptionsPressed", "language Spanish");
             Assert.Equal("Empezar", TranslationHandler.instance.mainMenuTexts[0].text);
-            Do("ShopPressed false");
+            Do("GetMainMenu", "ShopPressed false");
             Assert.Contains("item 0: Gafas de sol", Screen());
-            Do("OptionsPressed", "controls Left", "music off");
+            Do("Shop_Exit", "OptionsPressed", "controls Left", "music off");
             Assert.Equal("Left", PlayerPrefs.GetString("Controller"));
             Assert.Equal(0, PlayerPrefs.GetInt("musicOn"));
             Assert.False(Menu.audio_MusicSource.isPlaying);
@@ -362,7 +385,7 @@ namespace BirdGame.Tests
         {
             Credit(5000, 300);
             string[] missions = Enumerable.Range(0, 3).Select(i => PlayerPrefs.GetString("DailyMission_RightTitle_" + i)).ToArray();
-            Do("NestPressed", "bird 1", "Nest_BuyBird 0", "MapPressed", "level 2", "Map_BuyLevel 1");
+            Do("NestPressed", "bird 1", "Nest_BuyBird 0", "GetMainMenu", "MapPressed", "level 2", "Map_BuyLevel 1");
             Restart();
             Assert.Equal(new[] { 0, 50 }, DataHandler.instance.credits);
             Assert.Equal("Unlocked", DataBirds.instance.birdList[1].isUnlocked);
