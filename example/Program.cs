@@ -57,16 +57,16 @@ namespace BirdGame
                 case "level": Press(Entry<LevelListItem>(arg, l => l.levelID), "LevelPressed"); break;
                 case "item": Press(Entry<ShopListItem>(arg, i => DataShop.instance.shopItemList.IndexOf(i)), "ShopItemClicked"); break;
                 case "language":
-                    if (Pick(menu?.options_LanguageDropdown, arg)) { Press(menu, "Options_LanguageChanged"); }
+                    if (Pick(menu.options_LanguageDropdown, arg)) { Press(menu, "Options_LanguageChanged"); }
                     break;
                 case "controls":
-                    if (Pick(menu?.options_ControlsDropdown, arg)) { Press(menu, "Options_ControlsChanged"); }
+                    if (Pick(menu.options_ControlsDropdown, arg)) { Press(menu, "Options_ControlsChanged"); }
                     break;
                 case "music":
-                    if (Toggle(menu?.options_MusicToggle, arg)) { Press(menu, "Options_AudioChanged"); }
+                    if (Toggle(menu.options_MusicToggle, arg)) { Press(menu, "Options_AudioChanged"); }
                     break;
                 case "sound":
-                    if (Toggle(menu?.options_SoundsToggle, arg)) { Press(menu, "Options_AudioChanged"); }
+                    if (Toggle(menu.options_SoundsToggle, arg)) { Press(menu, "Options_AudioChanged"); }
                     break;
                 default: Tap(words[0], arg); break;
             }
@@ -132,10 +132,11 @@ namespace BirdGame
         //A shown button's handler, with the argument its onClick gives
         static void Tap(string handler, string arg)
         {
+            string tap = (handler + " " + arg).Trim();
             foreach (var button in Game.buttons)
             {
                 Button widget = button.on.GetComponent<Button>();
-                if (button.tap != (handler + " " + arg).Trim() || !button.on.activeInHierarchy || (widget != null && !widget.interactable)) { continue; }
+                if (button.tap != tap || !button.on.activeInHierarchy || (widget != null && !widget.interactable)) { continue; }
                 MethodInfo method = button.target.GetType().GetMethod(handler);
                 Press(button.target, handler, method.GetParameters().Select(p => Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture)).ToArray());
                 return;
@@ -162,7 +163,7 @@ namespace BirdGame
                 GameplayEnemyHandler enemy = thing.GetComponent<GameplayEnemyHandler>();
                 string what = thing.tag == "Player" ? "Bird" : enemy != null ? "Enemy " + enemy.enemyName + (thing.GetComponentsInChildren<Transform>().Any(t => t.gameObject.tag == "AggroObj") ? " (angry)" : "")
                     : thing.tag.StartsWith("Food") ? thing.tag.Replace('_', ' ') : thing.tag == "Poop" ? "Poop" : thing.GetComponent<GameplayEnemyProjectile>() != null ? "Projectile"
-                    : thing.name == "Car" || thing.name == "Fireplace" || thing.name == "Barbecue" ? thing.name : null;
+                    : Game.specialNames.ContainsValue(thing.name) ? thing.name : null;
                 if (what != null) { screen.AppendLine(what + " at " + thing.transform.position); }
                 AudioSource source = thing.GetComponent<AudioSource>();
                 if (source != null && source.lastOneShot != null)
