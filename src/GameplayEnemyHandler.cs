@@ -428,7 +428,6 @@ public class GameplayEnemyHandler : MonoBehaviour
                     GameplayDataHandler.instance.AddHealth(40);
                     GameplayDataHandler.instance.AddPoop(5);
 
-                    GameplayDataHandler.instance.combat_ActiveEnemies.Add(this);
                     GotAttacked();
                 }
             }

@@ -266,7 +266,7 @@ namespace BirdGame.Tests
             Bird.transform.position = enemy.transform.position;
             Program.Wait(0.1f);
             Assert.False(enemy.hasFood);
-            Assert.Contains(enemy, Level.combat_ActiveEnemies);
+            Assert.Single(Level.combat_ActiveEnemies, enemy);
             Assert.Contains("Health: 140 HP", Screen());
             Assert.Equal(1, DailyMissionHandler.instance.currentMissionProgress[2]);
         }
