@@ -29,9 +29,9 @@ public class AdHandler : MonoBehaviour
     {
         currAdEvent = _adEvent;
 
-        // When no ad is ready the request is dropped silently, though the event name is still
-        // stored for the next result.
-        if (Advertisement.IsReady())
+        // When the placement ShowAd plays is not ready the request is dropped silently, though
+        // the event name is still stored for the next result.
+        if (currAdEvent != "Death" ? Advertisement.IsReady("rewardedVideo") : Advertisement.IsReady())
         {
             ShowAd();
         }

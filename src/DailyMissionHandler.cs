@@ -184,6 +184,7 @@ public class DailyMissionHandler : MonoBehaviour{
                 PlayerPrefs.SetString("DailyMission_Level_" + _mission, currentMissionLevels[_mission]);
             }
         }
+        currentMissionTitles[_mission] = missionText;
         PlayerPrefs.SetString("DailyMission_RightTitle_" + _mission, missionText);
 
         currentMissionType = currentMissionTypes[_mission];

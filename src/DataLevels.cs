@@ -88,7 +88,7 @@ public class DataLevels : MonoBehaviour {
     /// <summary>
     /// Plain data record; it is created with new, not added as a component.
     /// </summary>
-    public class LevelClass : DataLevels
+    public class LevelClass
     {
         public string levelName;
         public Sprite levelIconSprite;

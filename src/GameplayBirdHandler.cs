@@ -121,8 +121,7 @@ public class GameplayBirdHandler : MonoBehaviour
             }
 
             GameplayDataHandler.instance.SubstractPoop();
-            // The int overload excludes the upper bound, so this adds 0 and the pitch is 1.
-            birdAudioSource.pitch = 1 + Random.Range(0, 1);
+            birdAudioSource.pitch = 1 + Random.Range(0f, 1f);
             birdAudioSource.PlayOneShot(poopSounds[Random.Range(0, poopSounds.Length)]);
         }
 

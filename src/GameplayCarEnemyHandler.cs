@@ -97,7 +97,7 @@ public class GameplayCarEnemyHandler : MonoBehaviour
                 GameplayEnemyHandler temp = Instantiate(manPrefab, lawyerSpawner.position, Quaternion.identity).GetComponent<GameplayEnemyHandler>();
 
                 Vector3 spawnOffset = manPrefab.GetComponent<BoxCollider2D>().bounds.center + new Vector3(0, -manPrefab.GetComponent<BoxCollider2D>().bounds.extents.y, 0);
-                manPrefab.transform.position = this.transform.position - spawnOffset;
+                temp.transform.position = this.transform.position - spawnOffset;
 
                 temp.Initialize("City_Man", DataEnemies.instance.menClips);
                 temp.projectileSprite = Resources.Load<Sprite>("EnemyPrefabs/City/Man/ManProjectile");

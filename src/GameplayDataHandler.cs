@@ -283,8 +283,8 @@ public class GameplayDataHandler : MonoBehaviour {
     // POOP MANAGEMENT
     public void AddPoop(int amount) {
         int tempAmount = amount;
-        // Any amount refills ammunition to poopMax; the amount itself does not limit the gain.
-        while (poop < poopMax) {
+        // Adds up to the amount, never past poopMax.
+        while (poop < poopMax && tempAmount > 0) {
             poop += 1;
             tempAmount -= 1;
         }
@@ -450,7 +450,7 @@ public class GameplayDataHandler : MonoBehaviour {
                     // healthMax 100 adds 20.
                     string[] boostBits = boostString.Split('_');
                     if (boostBits[0] == "agility")
-                        GameplayBirdHandler.instance.originalBoostCountdown += (int.Parse(boostBits[1]) * GameplayBirdHandler.instance.defaultSpeed) / 100;
+                        GameplayBirdHandler.instance.originalBoostCountdown += (int.Parse(boostBits[1]) * GameplayBirdHandler.instance.originalBoostCountdown) / 100;
                     if (boostBits[0] == "armor") {
                         // Integer maths truncates: 15 percent of 50 adds 7.
                         healthMax += (int.Parse(boostBits[1]) * healthMax) / 100;
@@ -462,6 +462,10 @@ public class GameplayDataHandler : MonoBehaviour {
                     }
                     if (boostBits[0] == "stomach") {
                         poopMax += (int.Parse(boostBits[1]) * poopMax) / 100;
+                        // As with armor, a fresh run starts full at the raised maximum.
+                        if (!PlayerPrefs.HasKey(DataHandler.selectedBird.birdName + "_PoopValue")) {
+                            poop = poopMax;
+                        }
                     }
                 }
 

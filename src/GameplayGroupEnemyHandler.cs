@@ -52,9 +52,7 @@ public class GameplayGroupEnemyHandler : MonoBehaviour {
             // Offset from the pivot to the bottom centre of the collider, used to place the
             // sprite's feet rather than its centre.
             Vector3 offsetV3 = template.GetComponent<BoxCollider2D>().bounds.center + new Vector3(0, -template.GetComponent<BoxCollider2D>().bounds.extents.y, 0);
-            // This moves the loaded prefab asset, not the spawned copy, so it affects instances
-            // created after this one.
-            template.transform.position = (transform.position) - offsetV3;
+            obj.transform.position = (transform.position) - offsetV3;
             enemy.Initialize(enemNames[random], clips);
 
             // Group members stand still with no animation until the group is aggravated.
@@ -62,7 +60,7 @@ public class GameplayGroupEnemyHandler : MonoBehaviour {
             enemy.fromGroup = true;
             enemy.myGroup = this;
             enemy.gameObject.GetComponent<Animator>().enabled = false;
-            template.GetComponent<SpriteRenderer>().sprite = enemy.idleSprite;
+            obj.GetComponent<SpriteRenderer>().sprite = enemy.idleSprite;
 
             myEnems.Add(enemy);
         }

@@ -17,6 +17,7 @@ namespace UnityEngine.Advertisements
 
         public static void Initialize(string gameId) { initialized = true; }
         public static bool IsReady() { return initialized; }
+        public static bool IsReady(string placementId) { return initialized; }
         public static void Show() { Console.WriteLine("[ad: video]"); }
         public static void Show(string placementId, ShowOptions options)
         {

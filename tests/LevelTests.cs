@@ -63,7 +63,7 @@ namespace BirdGame.Tests
             EnterLevel();
             string screen = Screen();
             Assert.Contains("Health: 126 HP", screen);
-            Assert.Contains("Poop: 11", screen);
+            Assert.Contains("Poop: 13", screen);
             Assert.True(Bird.transform.GetChild(2).gameObject.activeSelf);
             Eat("Food_Normal");
             Assert.Equal(13, Level.poop);
@@ -169,11 +169,14 @@ namespace BirdGame.Tests
             //High above the townsfolk, so no poop angers them
             Bird.transform.position = new Vector3(0, 1000);
             Level.SubstractHealth(50);
+            Level.poop = 3;
             Do("key A");
             Eat("Food_Normal");
             Assert.Contains("Health: 85 HP", Screen());
-            Assert.Equal(10, Level.poop);
+            Assert.Equal(7, Level.poop);
             Assert.Equal(1, DailyMissionHandler.instance.currentMissionProgress[0]);
+            Eat("Food_Normal");
+            Assert.Equal(10, Level.poop);
             Eat("Food_Poisoned");
             Assert.Contains("Health: 100 HP", Screen());
             Assert.Equal(Color.green, Bird.GetComponent<SpriteRenderer>().color);
@@ -216,6 +219,15 @@ namespace BirdGame.Tests
             EnterLevel();
             GameplayEnemyHandler[] group = Enemies().Where(e => e.fromGroup).ToArray();
             Assert.Equal(2, group.Length);
+            //Each member stands with its feet at the group's place and shows its idle sprite; the prefab is untouched
+            Vector3 place = group[0].myGroup.transform.position;
+            foreach (GameplayEnemyHandler member in group)
+            {
+                Bounds box = member.GetComponent<BoxCollider2D>().bounds;
+                Assert.Equal(place, box.center - new Vector3(0, box.extents.y));
+                Assert.Equal(member.idleSprite, member.GetComponent<SpriteRenderer>().sprite);
+                Assert.Null(Resources.Load<GameObject>("EnemyPrefabs/Country/" + member.enemyName + "/" + member.enemyName).GetComponent<SpriteRenderer>().sprite);
+            }
             for (int i = 0; i < 3; i++) { PoopOn(group[0]); }
             Assert.All(group, member => Assert.Contains(member, Level.combat_ActiveEnemies));
             Assert.All(group, member => Assert.True(member.speed >= 3));
@@ -225,9 +237,9 @@ namespace BirdGame.Tests
         public void APoopedCarLetsOutAnAngryMan()
         {
             EnterLevel();
-            GameObject car = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("EnemyPrefabs/Special/Car"), new Vector3(-100, -8), Quaternion.identity);
+            GameObject car = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("EnemyPrefabs/Special/Car"), new Vector3(-100, -9), Quaternion.identity);
             Program.Wait(0.1f);
-            Assert.Matches(@"Car at \(-(99|100)\.\d, -8\.0\)", Screen());
+            Assert.Matches(@"Car at \(-(99|100)\.\d, -9\.0\)", Screen());
             for (int i = 0; i < 3; i++)
             {
                 Bird.transform.position = car.transform.position + new Vector3(0, 2.5f);

@@ -226,6 +226,7 @@ namespace BirdGame.Tests
                 Assert.Contains(PlayerPrefs.GetInt("DailyMission_Goal_" + i).ToString(), title);
                 Assert.DoesNotContain("NUMBER", title);
                 Assert.DoesNotContain("LEVEL", title);
+                Assert.Equal(title, DailyMissionHandler.instance.currentMissionTitles[i]);
                 Assert.Equal(0, PlayerPrefs.GetInt("DailyMission_Progress_" + i));
             }
         }
