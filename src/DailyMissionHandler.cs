@@ -170,11 +170,11 @@ public class DailyMissionHandler : MonoBehaviour{
         if(str.Contains("LEVEL"))
         {
             // A locked level falls back to levelNames[0]; levelNames needs at least one entry.
-            int a = UnityEngine.Random.Range(0, levelNames.Length);
-            if (PlayerPrefs.GetString(levelNames[a] + "_Lock") == "Unlocked")
+            int levelIndex = UnityEngine.Random.Range(0, levelNames.Length);
+            if (PlayerPrefs.GetString(levelNames[levelIndex] + "_Lock") == "Unlocked")
             {
-                missionText = missionText.Replace("LEVEL", levelNames[a]);
-                currentMissionLevels[_mission] = levelNames[a];
+                missionText = missionText.Replace("LEVEL", levelNames[levelIndex]);
+                currentMissionLevels[_mission] = levelNames[levelIndex];
                 PlayerPrefs.SetString("DailyMission_Level_" + _mission, currentMissionLevels[_mission]);
             }
             else

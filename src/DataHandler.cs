@@ -79,10 +79,10 @@ public class DataHandler : MonoBehaviour
         PlayerPrefs.SetInt(selectedBird.birdName + "_XP", xpOver);//Set the xp over max level to the bird and not zero
 
         int currLevel = selectedBird.birdLevel;
-        int nextLevel = selectedBird.birdNextLevelCost;
+        int nextLevelCost = selectedBird.birdNextLevelCost;
 
         PlayerPrefs.SetInt(selectedBird.birdName + "_Level", currLevel + 1); //Bumps the level up one
-        PlayerPrefs.SetInt(selectedBird.birdName + "_NextLevelXP", nextLevel += (selectedBird.birdID + 250)); //Increments each level by the bird ID to get a better next level goal
+        PlayerPrefs.SetInt(selectedBird.birdName + "_NextLevelXP", nextLevelCost += (selectedBird.birdID + 250)); //Increments each level by the bird ID to get a better next level goal
 
         selectedBird.birdLevel = PlayerPrefs.GetInt(selectedBird.birdName + "_Level");
         selectedBird.birdNextLevelCost = PlayerPrefs.GetInt(selectedBird.birdName + "_NextLevelXP");

@@ -70,31 +70,31 @@ public class DataShop : MonoBehaviour
                     // Setting parent keeps the world scale, so the local scale is forced back to 1
                     // to match the list.
                     shopListobj.transform.localScale = new Vector3(1, 1, 1);
-                    ShopListItem temp = shopListobj.GetComponent<ShopListItem>();
+                    ShopListItem shopListItem = shopListobj.GetComponent<ShopListItem>();
 
-                    temp.itemID = itemIDs[i];
+                    shopListItem.itemID = itemIDs[i];
                     Debug.Log(itemIDs[i]);
-                    temp.itemName = langLine[i];
-                    temp.itemType = itemTypes[i];
-                    temp.itemBoost = itemBoosts[i];
+                    shopListItem.itemName = langLine[i];
+                    shopListItem.itemType = itemTypes[i];
+                    shopListItem.itemBoost = itemBoosts[i];
 
-                    temp.itemPrice_Gold = itemPrices_Gold[i];
-                    temp.itemPrice_Diamonds = itemPrices_Diamonds[i];
-                    temp.itemPrice_Dollars = itemPrices_Dollars[i];
+                    shopListItem.itemPrice_Gold = itemPrices_Gold[i];
+                    shopListItem.itemPrice_Diamonds = itemPrices_Diamonds[i];
+                    shopListItem.itemPrice_Dollars = itemPrices_Dollars[i];
 
                     // A missing "<id>_Unlocked" key reads as 0, so items default to not bought.
                     if (PlayerPrefs.GetInt(itemIDs[i] + "_Unlocked") != 0)
                     {
-                        temp.itemBought = true;
+                        shopListItem.itemBought = true;
                     }
                     else
                     {
-                        temp.itemBought = false;
+                        shopListItem.itemBought = false;
                     }
 
-                    shopItemList.Add(temp);
+                    shopItemList.Add(shopListItem);
 
-                    temp.Initialize();
+                    shopListItem.Initialize();
                 }
             }
         }

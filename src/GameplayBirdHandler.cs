@@ -94,8 +94,8 @@ public class GameplayBirdHandler : MonoBehaviour
         birdAnimator.runtimeAnimatorController = Resources.Load("Animations/Birds/" + DataHandler.selectedBird.birdName + "Animator") as RuntimeAnimatorController;
 
         // Sizes the collider to the sprite bounds so the hitbox follows the loaded bird art.
-        Vector2 offset = this.gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size;
-        this.gameObject.GetComponent<BoxCollider2D>().size = offset;
+        Vector2 spriteSize = this.gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size;
+        this.gameObject.GetComponent<BoxCollider2D>().size = spriteSize;
     }
 
     public void PoopInput()

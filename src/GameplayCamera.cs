@@ -29,10 +29,10 @@ public class GameplayCamera : MonoBehaviour
     /// </summary>
     void FollowBird()
     {
-        Vector3 deltaMove = new Vector3(transform.position.x, -5, -10);
+        Vector3 currentMove = new Vector3(transform.position.x, -5, -10);
         Vector3 targetMove = new Vector3(GameplayDataHandler.instance.bird.transform.position.x, -5, -10);
         targetMove.z = transform.position.z;
 
-        transform.position -= (deltaMove - targetMove) * 10.5f * Time.deltaTime;
+        transform.position -= (currentMove - targetMove) * 10.5f * Time.deltaTime;
     }
 }

@@ -94,16 +94,16 @@ public class GameplayCarEnemyHandler : MonoBehaviour
 
                 GameObject manPrefab = Resources.Load<GameObject>("EnemyPrefabs/City/Man/Man");
 
-                GameplayEnemyHandler temp = Instantiate(manPrefab, lawyerSpawner.position, Quaternion.identity).GetComponent<GameplayEnemyHandler>();
+                GameplayEnemyHandler man = Instantiate(manPrefab, lawyerSpawner.position, Quaternion.identity).GetComponent<GameplayEnemyHandler>();
 
                 Vector3 spawnOffset = manPrefab.GetComponent<BoxCollider2D>().bounds.center + new Vector3(0, -manPrefab.GetComponent<BoxCollider2D>().bounds.extents.y, 0);
-                temp.transform.position = this.transform.position - spawnOffset;
+                man.transform.position = this.transform.position - spawnOffset;
 
-                temp.Initialize("City_Man", DataEnemies.instance.menClips);
-                temp.projectileSprite = Resources.Load<Sprite>("EnemyPrefabs/City/Man/ManProjectile");
+                man.Initialize("City_Man", DataEnemies.instance.menClips);
+                man.projectileSprite = Resources.Load<Sprite>("EnemyPrefabs/City/Man/ManProjectile");
 
                 // This starts combat with the man right away instead of waiting for him to be hit.
-                temp.GotAttacked();
+                man.GotAttacked();
             }
         }
     }

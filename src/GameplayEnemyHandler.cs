@@ -322,8 +322,8 @@ public class GameplayEnemyHandler : MonoBehaviour
         instProjectile.GetComponent<SpriteRenderer>().sprite = projectileSprite;
 
         // The collider is resized to the sprite just assigned and centred.
-        Vector2 newOffset = instProjectile.GetComponent<SpriteRenderer>().sprite.bounds.size;
-        instProjectile.GetComponent<BoxCollider2D>().size = newOffset;
+        Vector2 spriteSize = instProjectile.GetComponent<SpriteRenderer>().sprite.bounds.size;
+        instProjectile.GetComponent<BoxCollider2D>().size = spriteSize;
         instProjectile.GetComponent<BoxCollider2D>().offset = new Vector2(0, 0);
     }
 

@@ -112,16 +112,16 @@ public class GameplayTerrain : MonoBehaviour {
 				// Integer Range excludes the max, so the shift is -3..2 units.
 				offsetX = UnityEngine.Random.Range(-3,3);
 				newEnem = Instantiate(staticEnem,new Vector3(enemySpawners[x].position.x + offsetX,enemySpawners[x].position.y),Quaternion.identity).GetComponent<GameplayEnemyHandler>();
-				BoxCollider2D staticEnemyCollider = newEnem.GetComponent<BoxCollider2D>();
+				BoxCollider2D newEnemCollider = newEnem.GetComponent<BoxCollider2D>();
 				if(enemies[rand].Contains("Boy") || enemies[rand].Contains("Car"))
 				{
 					if(enemies[rand].Contains("Boy"))
-					{ newEnem.gameObject.transform.position = new Vector3(newEnem.gameObject.transform.position.x,floorCollider.gameObject.transform.position.y + ((floorCollider.bounds.size.y / 2) + staticEnemyCollider.bounds.extents.y) + 1.25f); }
+					{ newEnem.gameObject.transform.position = new Vector3(newEnem.gameObject.transform.position.x,floorCollider.gameObject.transform.position.y + ((floorCollider.bounds.size.y / 2) + newEnemCollider.bounds.extents.y) + 1.25f); }
 					else
-					{ newEnem.gameObject.transform.position = new Vector3(newEnem.gameObject.transform.position.x,floorCollider.gameObject.transform.position.y + ((floorCollider.bounds.size.y / 2) + staticEnemyCollider.bounds.extents.y) - 0.5f); }
+					{ newEnem.gameObject.transform.position = new Vector3(newEnem.gameObject.transform.position.x,floorCollider.gameObject.transform.position.y + ((floorCollider.bounds.size.y / 2) + newEnemCollider.bounds.extents.y) - 0.5f); }
 				}
 				else
-				{ newEnem.gameObject.transform.position = new Vector3(newEnem.gameObject.transform.position.x,floorCollider.gameObject.transform.position.y + ((floorCollider.bounds.size.y / 2) + staticEnemyCollider.bounds.extents.y)); }
+				{ newEnem.gameObject.transform.position = new Vector3(newEnem.gameObject.transform.position.x,floorCollider.gameObject.transform.position.y + ((floorCollider.bounds.size.y / 2) + newEnemCollider.bounds.extents.y)); }
 				for(int y = 0; y < DataEnemies.instance.enemyTypes.Length; y++)
 				{
 					// Only an enemy whose type equals "<level>_<name>" is initialized; with no

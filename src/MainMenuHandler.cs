@@ -1074,11 +1074,11 @@ public class MainMenuHandler : MonoBehaviour
                     // culture, or it throws.
                     if (PlayerPrefs.GetInt("XPBoost_boosted") == 1)
                     {
-                        string xpSub = PlayerPrefs.GetString("XPBoost_startTime");
+                        string xpStartSub = PlayerPrefs.GetString("XPBoost_startTime");
                         string currDateSub = PlayerPrefs.GetString("XPBoost_currDay");
                         string expDateSub = PlayerPrefs.GetString("XPBoost_endTime");
 
-                        DateTime xpStart = DateTime.Parse(xpSub);
+                        DateTime xpStart = DateTime.Parse(xpStartSub);
                         DateTime currDate = DateTime.Parse(currDateSub);
                         DateTime expDate = DateTime.Parse(expDateSub);
 
@@ -1211,13 +1211,13 @@ public class MainMenuHandler : MonoBehaviour
             // order would swap the two amounts.
             string[] multipleID = _id.Split(';');
             int cutPos1 = multipleID[0].IndexOf("_");
-            int diamondAmt1 = int.Parse(multipleID[0].Remove(0, cutPos1 + 1));
+            int diamondAmt = int.Parse(multipleID[0].Remove(0, cutPos1 + 1));
             int cutPos2 = multipleID[1].IndexOf("_");
-            int diamondAmt2 = int.Parse(multipleID[1].Remove(0, cutPos2 + 1));
+            int goldAmt = int.Parse(multipleID[1].Remove(0, cutPos2 + 1));
 
-            Debug.Log(diamondAmt1 + "_" + diamondAmt2);
-            DataHandler.instance.AddCredits(0, diamondAmt2);
-            DataHandler.instance.AddCredits(1, diamondAmt1);
+            Debug.Log(diamondAmt + "_" + goldAmt);
+            DataHandler.instance.AddCredits(0, goldAmt);
+            DataHandler.instance.AddCredits(1, diamondAmt);
         }
         if (_id.Contains("xpBoost_"))
         {
