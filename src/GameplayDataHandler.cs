@@ -227,11 +227,9 @@ public class GameplayDataHandler : MonoBehaviour {
         // When the sum would exceed the maximum, health is capped at healthMax and the surplus is
         // discarded.
         if (health + amount > healthMax) {
-            int tempAmount = amount;
             while (health < healthMax) {
                 health += 1;
                 UpdateUI();
-                tempAmount -= 1;
             }
         } else {
             health = health + amount;

@@ -89,7 +89,6 @@ public class GameplayTerrain : MonoBehaviour {
 				int rand = UnityEngine.Random.Range(0,enemies.Count);
 				// The prefab path repeats the enemy name, e.g. "EnemyPrefabs/<level>/Boy/Boy".
 				enem = Resources.Load<GameObject>("EnemyPrefabs/" + DataHandler.selectedLevel.levelName + "/" + enemies[rand] + "/" + enemies[rand]);
-				GameObject staticEnem = enem;
 				GameplayEnemyHandler newEnem = null;
 				int offsetX = 0;
 				// Select Enemy Clips
@@ -111,7 +110,7 @@ public class GameplayTerrain : MonoBehaviour {
 				}
 				// Integer Range excludes the max, so the shift is -3..2 units.
 				offsetX = UnityEngine.Random.Range(-3,3);
-				newEnem = Instantiate(staticEnem,new Vector3(enemySpawners[x].position.x + offsetX,enemySpawners[x].position.y),Quaternion.identity).GetComponent<GameplayEnemyHandler>();
+				newEnem = Instantiate(enem,new Vector3(enemySpawners[x].position.x + offsetX,enemySpawners[x].position.y),Quaternion.identity).GetComponent<GameplayEnemyHandler>();
 				BoxCollider2D newEnemCollider = newEnem.GetComponent<BoxCollider2D>();
 				if(enemies[rand].Contains("Boy") || enemies[rand].Contains("Car"))
 				{
