@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 public class DataSaver : MonoBehaviour {
 
 
-    #region SECTION
+    #region VARIABLES
     public static DataSaver instance;
 
     #endregion

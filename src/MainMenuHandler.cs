@@ -520,7 +520,7 @@ public class MainMenuHandler : MonoBehaviour
                 nest_AttributesTitleTexts[x].text = TranslationHandler.instance.attributeStrings[x] + " (" + DataHandler.selectedBird.attributeLevels[x] + ")";
 
                 //If Max Level
-                if (DataHandler.selectedBird.attributeLevels [x] == 10)
+                if (DataHandler.selectedBird.attributeLevels [x] == DataHandler.selectedBird.attributeLevelsMax [x])
                 {
                     nest_AttributesPlusButtons[x].SetActive(false);
                     nest_AttributesXPTexts[x].text = "Max!";
