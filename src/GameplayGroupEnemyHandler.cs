@@ -52,7 +52,7 @@ public class GameplayGroupEnemyHandler : MonoBehaviour {
             // Offset from the pivot to the bottom centre of the collider, used to place the
             // sprite's feet rather than its centre.
             Vector3 offsetV3 = template.GetComponent<BoxCollider2D>().bounds.center + new Vector3(0, -template.GetComponent<BoxCollider2D>().bounds.extents.y, 0);
-            obj.transform.position = (transform.position) - offsetV3;
+            obj.transform.position = (spawnPoints[i].position) - offsetV3;
             enemy.Initialize(enemNames[random], clips);
 
             // Group members stand still with no animation until the group is aggravated.

@@ -219,12 +219,13 @@ namespace BirdGame.Tests
             EnterLevel();
             GameplayEnemyHandler[] group = Enemies().Where(e => e.fromGroup).ToArray();
             Assert.Equal(2, group.Length);
-            //Each member stands with its feet at the group's place and shows its idle sprite; the prefab is untouched
-            Vector3 place = group[0].myGroup.transform.position;
-            foreach (GameplayEnemyHandler member in group)
+            //Each member stands with its feet at its own spawn point and shows its idle sprite; the prefab is untouched
+            GameplayGroupEnemyHandler handler = group[0].myGroup;
+            for (int i = 0; i < handler.myEnems.Count; i++)
             {
+                GameplayEnemyHandler member = handler.myEnems[i];
                 Bounds box = member.GetComponent<BoxCollider2D>().bounds;
-                Assert.Equal(place, box.center - new Vector3(0, box.extents.y));
+                Assert.Equal(handler.spawnPoints[i].position, box.center - new Vector3(0, box.extents.y));
                 Assert.Equal(member.idleSprite, member.GetComponent<SpriteRenderer>().sprite);
                 Assert.Null(Resources.Load<GameObject>("EnemyPrefabs/Country/" + member.enemyName + "/" + member.enemyName).GetComponent<SpriteRenderer>().sprite);
             }
